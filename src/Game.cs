@@ -706,7 +706,7 @@ public class Game : MonoBehaviour {
 	/// <summary>
 	/// Puts a comma every three digits from the right: 1234567 becomes "1,234,567".
 	/// </summary>
-	public string formatNumber(int value){
+	public static string formatNumber(int value){
 		string s = "" + value +"";
 		int length = s.Length-1;
 		int m = length%3;
