@@ -8,10 +8,11 @@ public class Player {
 		get { return PlayerPrefs.GetInt("coins", 0); }
 	}
 	public bool spend(int n){
-		if(coins < n){
+		int c = coins;
+		if(c < n){
 			return false;
 		}
-		PlayerPrefs.SetInt("coins", coins - n);
+		PlayerPrefs.SetInt("coins", c - n);
 		return true;
 	}
 	public void addCoins(int n){
