@@ -96,9 +96,7 @@ public class GameTests {
 		top.value = 1;
 		table[5].value = 2;
 		run("tap 5");
-		for (int i = 0; i < 19; i++) {
-			(game.stock[i] as GameObject).GetComponent<card>().value = 1;
-		}
+		foreach (GameObject g in game.stock) g.GetComponent<card>().value = 1;
 		for (int i = 0; i < 19; i++) run("stock");
 		Assert.Contains("more cards: more (500 coins)", run("more"));
 		PlayerPrefs.SetInt("coins", 500);
