@@ -76,8 +76,8 @@ public class Game : MonoBehaviour {
         instance = this;
         // Integer Random.Range excludes the maximum, so this is 0 to 4 and backgroundList needs at
         // least five sprites.
-        backId = Mathf.FloorToInt(Random.Range(0, 5));
-        backGroundId = Mathf.FloorToInt(Random.Range(0, 5));
+        backId = Random.Range(0, 5);
+        backGroundId = Random.Range(0, 5);
         GetComponentInChildren<Canvas>().worldCamera = Camera.main;
 
         background.GetComponent<SpriteRenderer>().sprite = backgroundList[backGroundId];
@@ -104,7 +104,7 @@ public class Game : MonoBehaviour {
 			arraylist.RemoveAt(id);
 			
 			Vector3 pos = new Vector3(0, -2.35f, 0f);
-			Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, 0f), Quaternion.identity) as Transform;
+			Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, 0f), Quaternion.identity);
 			c.parent = this.transform;
 			c.DOLocalRotate(new Vector3(0, 180, 0) , 0.1f, RotateMode.LocalAxisAdd);
 			stock.Add(c.gameObject);
@@ -141,7 +141,7 @@ public class Game : MonoBehaviour {
 				arraylist.RemoveAt(id);
 
 				Vector3 pos = new Vector3(-0.9f, -2.35f, -j*0.01f);
-				Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, -j*0.01f), Quaternion.identity) as Transform;
+				Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, -j*0.01f), Quaternion.identity);
 				c.parent = this.transform;
 				c.DOLocalRotate(new Vector3(0, 180, 0) , 0.1f, RotateMode.LocalAxisAdd);
 				stock.Add(c.gameObject);
@@ -223,7 +223,7 @@ public class Game : MonoBehaviour {
 			this.streak = 0;
 			// With 20 table cards streakMax is 10000, so a totalStreak of 2500 shows 25%. Above
 			// the maximum it stays at 100%.
-			float r = (float)totalStreak / (float)streakMax;
+			float r = (float)totalStreak / streakMax;
 			if(r > 1){r = 1;}
 			if(streakBar){
 				
@@ -446,7 +446,7 @@ public class Game : MonoBehaviour {
 			// Each later card sits nearer the camera and draws above the cards before it.
 			cardPosition cp = new cardPosition(_x*0.01f, _y*0.01f, -j*0.01f, j, r);
 			
-			Transform c = Instantiate(card_prefab, new Vector3(-3, -3f, -j*0.01f), Quaternion.identity) as Transform;
+			Transform c = Instantiate(card_prefab, new Vector3(-3, -3f, -j*0.01f), Quaternion.identity);
 			c.parent = this.transform;
 			c.DOLocalRotate(new Vector3(0, 180, r) , 0.1f, RotateMode.LocalAxisAdd);
 			table.Add(c.gameObject);
@@ -467,7 +467,7 @@ public class Game : MonoBehaviour {
 			cardDefinition _cd = arraylist[id] as cardDefinition;
 			arraylist.RemoveAt(id);
 
-			Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, -k*0.01f), Quaternion.identity) as Transform;
+			Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, -k*0.01f), Quaternion.identity);
 			c.parent = this.transform;
 			c.DOLocalRotate(new Vector3(0, 180, 0) , 0.1f, RotateMode.LocalAxisAdd);
 			stock.Add(c.gameObject);

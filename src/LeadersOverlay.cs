@@ -33,7 +33,7 @@ public class LeadersOverlay : MonoBehaviour {
 		numChildren = 0;
 		foreach(PlayerLeaderboardEntry e in r.Leaderboard){
 			// Rows are placed 57 units apart in the order PlayFab returns them.
-			Transform t = Instantiate(leaderEntry, new Vector3(0,-numChildren*57,0), Quaternion.identity) as Transform;
+			Transform t = Instantiate(leaderEntry, new Vector3(0,-numChildren*57,0), Quaternion.identity);
 			LeaderPanel lp = t.GetComponent<LeaderPanel>();
 			string n = "Guest";
 			if(e.DisplayName != null){

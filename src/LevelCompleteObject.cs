@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Carries one level's result: score, stars and coin reward.
 /// </summary>
-public class LevelCompleteObject : object {
+public class LevelCompleteObject {
 	public int score = 0;
 
 	public int stars;

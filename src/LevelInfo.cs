@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Best saved result for one level. Stars run from 0 to 3.
 /// </summary>
-public class LevelInfo : object {
+public class LevelInfo {
 	public int stars = 0;
 	public int score = 0;
 	public int level;
