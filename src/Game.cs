@@ -103,7 +103,6 @@ public class Game : MonoBehaviour {
 			cardDefinition _cd = arraylist[id] as cardDefinition;
 			arraylist.RemoveAt(id);
 			
-			Vector3 pos = new Vector3(0, -2.35f, 0f);
 			Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, 0f), Quaternion.identity);
 			c.parent = this.transform;
 			c.DOLocalRotate(new Vector3(0, 180, 0) , 0.1f, RotateMode.LocalAxisAdd);
@@ -127,8 +126,7 @@ public class Game : MonoBehaviour {
 	}
 	public void moreCards(){
 		// Coins are taken before any card is made; if spend fails, nothing else changes.
-		bool b = Solitaire.instance.player.spend(moreCardsPrice);
-		if(b){
+		if(Solitaire.instance.player.spend(moreCardsPrice)){
 			moreCardsOverlay.gameObject.SetActive(false);
 			// Each purchase doubles the next price: 500, 1000, 2000 for a mod of 1.
 			moreCardsPrice*=2;
@@ -140,7 +138,6 @@ public class Game : MonoBehaviour {
 				cardDefinition _cd = arraylist[id] as cardDefinition;
 				arraylist.RemoveAt(id);
 
-				Vector3 pos = new Vector3(-0.9f, -2.35f, -j*0.01f);
 				Transform c = Instantiate(card_prefab, new Vector3(-3, -4f, -j*0.01f), Quaternion.identity);
 				c.parent = this.transform;
 				c.DOLocalRotate(new Vector3(0, 180, 0) , 0.1f, RotateMode.LocalAxisAdd);
@@ -205,7 +202,7 @@ public class Game : MonoBehaviour {
 		if(snd){
 			// Sound ids stop at 7, so card sounds use 0 to 6 and sound 7 is left for the end of a
 			// streak.
-			int id = 0 + this.streak;
+			int id = this.streak;
 			if(id > 7){
 				id = 7;
 			}
@@ -326,13 +323,12 @@ public class Game : MonoBehaviour {
 		if(extra > 0 || score > li.score){
 			Solitaire.instance.player.saveLevel(li.level, stars, score);
 		}
-		int gold_ = 0;
 		// A win with a score of 10000 and two new stars pays 10000*0.1*0.5 + 400 = 900. A loss
 		// pays 10000*0.1*0.2 = 200.
-		gold_ = Mathf.RoundToInt(score * 0.1f * multi) + extra * 200;
+		int gold = Mathf.RoundToInt(score * 0.1f * multi) + extra * 200;
 		
 
-		lco = new LevelCompleteObject(Solitaire.instance.selectedLevel.id, score, stars, gold_);
+		lco = new LevelCompleteObject(Solitaire.instance.selectedLevel.id, score, stars, gold);
 		popup_container.instance.openPopup(2);
 
 	}
@@ -388,8 +384,7 @@ public class Game : MonoBehaviour {
 		transform.DOShakePosition(0.2f, 0.2f, 10, 90, false).OnComplete(restorToZero);
 	}
 	public void restorToZero(){
-		Vector3 target = new Vector3(0,0,0);
-		transform.position = target;
+		transform.position = Vector3.zero;
 	}
 	public void clearRopes(){
 		
@@ -526,37 +521,32 @@ public class Game : MonoBehaviour {
 			case 0: {
 				// With moves already shown, booster 0 does nothing and opens no popup.
 				if(bShowMoves){return;}
-				bool s = Solitaire.instance.player.spend(200);
-				if(s){
+				if(Solitaire.instance.player.spend(200)){
 					Instantiate(Spells[0],pos, Quaternion.identity);
 					success = true;
 				}
 				break;}
 			case 1:  {
 				
-				bool s = Solitaire.instance.player.spend(400);
-				if(s){
+				if(Solitaire.instance.player.spend(400)){
 					Instantiate(Spells[2],pos, Quaternion.identity);
 					success = true;
 				}
 				break;}
 			case 2:{
-				bool s = Solitaire.instance.player.spend(600);
-				if(s){
+				if(Solitaire.instance.player.spend(600)){
 					Instantiate(Spells[3],pos, Quaternion.identity);
 					success = true;
 				}
 				break;}
 			case 3:{
-				bool s = Solitaire.instance.player.spend(800);
-				if(s){
+				if(Solitaire.instance.player.spend(800)){
 					Instantiate(Spells[1],pos, Quaternion.identity);
 					success = true;
 				}
 				break;}
 			case 4:{
-				bool s = Solitaire.instance.player.spend(5000);
-				if(s){
+				if(Solitaire.instance.player.spend(5000)){
 					Instantiate(Spells[4],pos, Quaternion.identity);
 					success = true;
 				}
@@ -707,7 +697,7 @@ public class Game : MonoBehaviour {
 	/// Puts a comma every three digits from the right: 1234567 becomes "1,234,567".
 	/// </summary>
 	public static string formatNumber(int value){
-		string s = "" + value +"";
+		string s = "" + value;
 		int length = s.Length-1;
 		int m = length%3;
 		string ret = "";
