@@ -571,10 +571,10 @@ public class Game : MonoBehaviour {
 		StartCoroutine( flipCards(0.3f) );
 	}
 
-	IEnumerator endRound(float wait, bool Success){
+	IEnumerator endRound(float wait, bool success){
 		yield return new WaitForSeconds(wait);
-		if(Success){
-			LevelComplete(Success);
+		if(success){
+			LevelComplete(success);
 		} else {
 			failOverlay();
 		}

@@ -47,8 +47,8 @@ public class LevelButton : MonoBehaviour {
 	}
     public void UpdateVisible() {
         // Page is stored as a negative number. At page -2, ids 0 to 40 keep their label visible.
-        int c_p = -LevelMenu.instance.page;
-        int p = c_p * 10 - id;
+        int currentPage = -LevelMenu.instance.page;
+        int p = currentPage * 10 - id;
         
         if (p > 20 || p < -20) {
             levelText.gameObject.SetActive(false);

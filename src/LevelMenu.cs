@@ -40,13 +40,13 @@ public class LevelMenu : MonoBehaviour
 			count++;
 			string id = item.SelectSingleNode ("id").InnerText;
 			string mod = item.SelectSingleNode ("mod").InnerText;
-			string Price = item.SelectSingleNode ("price").InnerText;
+			string price = item.SelectSingleNode ("price").InnerText;
 
 
 			Transform button = Instantiate (buttonAsset);
 			LevelButton but = button.gameObject.GetComponent<LevelButton> ();
 			buttons.Add (but);
-			but.price = int.Parse (Price);
+			but.price = int.Parse (price);
 			but.mod = int.Parse (mod);
 			but.id = int.Parse (id);
 			but.init ();
