@@ -14,8 +14,8 @@ public class LeadersOverlay : MonoBehaviour {
 	void Start () {
 		Solitaire.instance.busyOverlay.GetComponent<Show_Hide>().show(null);
 		baseY = window.localPosition.y;
-		// Asks for the top 100 totalStars entries. The busy overlay shown above is hidden only in
-		// onData.
+		// Asks for the top 100 totalStars entries. The busy overlay shown above is hidden in onData or
+		// onError.
 		PlayFabClientAPI.GetLeaderboard(
 			new GetLeaderboardRequest() {
 				MaxResultsCount = 100, StartPosition = 0, StatisticName = "totalStars"
@@ -24,6 +24,7 @@ public class LeadersOverlay : MonoBehaviour {
 	}
 	void onError(PlayFabError e){
 		Debug.Log(e.ErrorMessage);
+		Solitaire.instance.busyOverlay.GetComponent<Show_Hide>().hide(null);
 	}
 	// Update is called once per frame
 	void Update () {
@@ -50,8 +51,8 @@ public class LeadersOverlay : MonoBehaviour {
 	public void scroll(){
 		float val = scroller.value;
 		Vector3 p = new Vector3(window.localPosition.x, 0, 0);
-		// Only the rows past the first six scroll. With 20 rows the range is 14*58 = 812 units.
-		p.y = baseY + val * ((numChildren - 6) * 58);
+		// Only the rows past the first six scroll. With 20 rows the range is 14*57 = 798 units.
+		p.y = baseY + val * (Mathf.Max(numChildren - 6, 0) * 57);
 		window.localPosition = p;
 	}
 }

@@ -271,6 +271,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 	}
 	public static class Random {
 		internal static System.Random rng = new System.Random();

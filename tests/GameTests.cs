@@ -193,19 +193,20 @@ public class GameTests {
 	[Fact]
 	public void leaderboardListsRanksOrdinalsScoresAndAwards() {
 		Assert.Contains("1st Ola 2,345 award 0\n2nd Marta 1,204 award 1\n3rd Guest 57 award 2\n4th Guest 48 award 3\n5th Jan 12 award 3", run("leaders"));
-		Assert.Contains("window y -29", run("scroll 0.5"));
+		Assert.Contains("window y 0", run("scroll 0.5"));
 		foreach (var (n, ending) in new[] { (1, "st"), (2, "nd"), (3, "rd"), (4, "th"), (11, "th"), (12, "th"), (13, "th"), (21, "st"), (22, "nd"), (101, "st"), (111, "th") }) {
 			Assert.Equal(ending, Solitaire.instance.wordifyNumber("" + n));
 		}
 	}
 
 	[Fact]
-	public void leaderboardErrorAddsNoRow() {
+	public void leaderboardErrorAddsNoRowAndHidesBusy() {
 		string f = Path.Combine(AppContext.BaseDirectory, "leaderboard.txt");
 		File.Move(f, f + ".away");
 		try {
 			run("leaders");
 			Assert.Equal(0, Program.leaders.window.childCount);
+			Assert.False(Solitaire.instance.busyOverlay.gameObject.activeSelf);
 		} finally {
 			File.Move(f + ".away", f);
 		}
