@@ -99,7 +99,7 @@ public class Game : MonoBehaviour {
 		ArrayList arraylist = cardPack.getWild();
 		
 		while (arraylist.Count>0 ){
-			int id = Random.Range(0, arraylist.Count-1);
+			int id = Random.Range(0, arraylist.Count);
 			cardDefinition _cd = arraylist[id] as cardDefinition;
 			arraylist.RemoveAt(id);
 			
@@ -134,7 +134,7 @@ public class Game : MonoBehaviour {
 			ArrayList arraylist = cardPack.getCards(5);
 			int j =0;
 			while (arraylist.Count>0 ){
-				int id = Random.Range(0, arraylist.Count-1);
+				int id = Random.Range(0, arraylist.Count);
 				cardDefinition _cd = arraylist[id] as cardDefinition;
 				arraylist.RemoveAt(id);
 
@@ -420,7 +420,7 @@ public class Game : MonoBehaviour {
 			bShowMoves = true;
 		}
 		foreach(XmlNode xn in clist) {
-			int id = Random.Range(0, arraylist.Count-1);
+			int id = Random.Range(0, arraylist.Count);
 			cardDefinition _cd = arraylist[id] as cardDefinition;
 			arraylist.RemoveAt(id);
 			string x = xn.SelectSingleNode("x").InnerText;
@@ -458,7 +458,7 @@ public class Game : MonoBehaviour {
 		int k = 0;
 		
 		while (arraylist.Count>0 ){
-			int id = Random.Range(0, arraylist.Count-1);
+			int id = Random.Range(0, arraylist.Count);
 			cardDefinition _cd = arraylist[id] as cardDefinition;
 			arraylist.RemoveAt(id);
 
